@@ -28,22 +28,22 @@ namespace GearedUpScavs
 
             Tabs = new OpTab[] { new OpTab(this, "") };
 
-            var OpLabel0 = new OpLabel(20f, 520f, "Always Geared Up Scavengers", true);
+            var titleLabel = new OpLabel(20f, 520f, "Always Geared Up Scavengers", true);
 
-			var OpCheckbox1 = new OpCheckBox(ScavsAlwaysGearedUp, 20f, 460f);
+			var enabledCheckBox = new OpCheckBox(ScavsAlwaysGearedUp, 20f, 460f);
             // The labels sit 3 units above the checkboxes' y to line up the text with the box.
-            var OpLabel2 = new OpLabel(52f, 463f, "Enabled", false);
+            var enabledLabel = new OpLabel(52f, 463f, "Enabled", false);
 
 			var text = "This prevents scavengers from spawning in extra gear when sheltered with, and affects almost nothing else";
-			var OpCheckbox3 = new OpCheckBox(ScavsGearUpInShelters, 20f, 410f);
+			var shelterCheckBox = new OpCheckBox(ScavsGearUpInShelters, 20f, 410f);
 			// The checkbox and its label share one description so hovering over either shows the
 			// same text.
-			OpCheckbox3.description = text;
-			var OpLabel4 = new OpLabel(52f, 413f, "Don't spawn gear in shelters", false);
-			OpLabel4.description = text;
+			shelterCheckBox.description = text;
+			var shelterLabel = new OpLabel(52f, 413f, "Don't spawn gear in shelters", false);
+			shelterLabel.description = text;
 
 			Tabs[0].AddItems(new UIelement[]
-            { OpLabel0, OpCheckbox1, OpLabel2, OpCheckbox3, OpLabel4 });
+            { titleLabel, enabledCheckBox, enabledLabel, shelterCheckBox, shelterLabel });
 
         }
     }
